@@ -45,9 +45,8 @@ public class CamFollow : MonoBehaviour
         {
             return;
         }
-        // Compares against world Z while diff uses local Z, so both must agree when the camera has
-        // no parent offset.
-        if (this.PrevZ != this.localTranform.position.z)
+        // Compares and stores local Z, as diff, Awake and RecalculateDiff use.
+        if (this.PrevZ != this.localTranform.localPosition.z)
         {
             this.diff = this.localTranform.localPosition.z - this.PrevZ;
             NGUI_Manager._instance._3d.Par_set1.PefromOffset(this.diff);
@@ -55,7 +54,7 @@ public class CamFollow : MonoBehaviour
             NGUI_Manager._instance._3d.set1.PefromOffset(this.diff);
             NGUI_Manager._instance._3d.set2.PefromOffset(this.diff);
             // Updating PrevZ after the offsets keeps each Z step from being applied twice.
-            this.PrevZ = this.localTranform.position.z;
+            this.PrevZ = this.localTranform.localPosition.z;
         }
         // Lerp factor of twice the smoothed frame time makes the follow frame-rate independent and
         // never overshoots while below 1.

@@ -180,8 +180,8 @@ public class CustomHeyZap : MonoBehaviour
 
     public void ShowHeyZapBanner()
     {
-        // Premium players still see the banner when ADBanner is nonzero.
-        if (GameData.Ach_Premium == 1 && GameData.ADBanner == 0)
+        // Premium players never see the banner, nor anyone while ADBanner is 0.
+        if (GameData.Ach_Premium == 1 || GameData.ADBanner == 0)
         {
             return;
         }

@@ -118,9 +118,8 @@ public class GameLogic : MonoBehaviour {
 		if(index == GameData.BGColors.Length)
 			index = 0;
 		
-		// The blend factor is the timer × 2, so it reaches 0.8 at the 0.4 s step, not 1. Each
-		// cycle jumps a little when it moves to the next colour pair.
-		hotsportMat.color = Color.Lerp(GameData.BGColors[_hotSpotIndex],GameData.BGColors[index],_hotSpot_Timer*2F);
+		// The blend factor reaches 1 at the 0.4 s step, so each colour pair blends without a jump.
+		hotsportMat.color = Color.Lerp(GameData.BGColors[_hotSpotIndex],GameData.BGColors[index],_hotSpot_Timer/0.4F);
 		
 		// Everything below only tints menu coin sprites, so it is skipped during play.
 		if(GameData.isStarted)
@@ -191,6 +190,8 @@ public class GameLogic : MonoBehaviour {
 	}
 	
 	private void MyCustomQualitySet(){
+		if(onRenderScaleChangeNormal!=null)
+			onRenderScaleChangeNormal();
 		
 		// Row count and pillar rows 5 and 6 can only change before the first hop. Once rows are
 		// recycled by index modulo Number_OF_Rows, changing the count would break the ring.
@@ -579,11 +580,8 @@ public class GameLogic : MonoBehaviour {
 		
 		NGUI_Manager._instance.gameplay.tweenSclaeBonusSlider.enabled = false;
 		NGUI_Manager._instance.gameplay.bonusSlider.transform.localScale = Vector3.one;
-		// isJumpAvailable ends up false. A jump is allowed again only after something else sets it
-		// back to true.
 		PlayerControll.isJumpAvailable = true;
 
-		PlayerControll.isJumpAvailable = false;
 		
 		
 		
@@ -838,6 +836,8 @@ public class GameLogic : MonoBehaviour {
 	}
 	
 	public void RestartGame(){
+		if(!GameData.isReadytoplay)
+			return;
 		if(_onRestart!=null)
 			_onRestart();
 		
@@ -913,9 +913,10 @@ public class GameLogic : MonoBehaviour {
 			
 		if(Application.internetReachability!=NetworkReachability.NotReachable){
 			// A rewarded video is preloaded only when online and none is cached, so the offer can
-			// appear after a later game over.
+			// appear after a later game over. An interstitial is preloaded beside it.
 			if(!CustomHeyZap.instance.isHeyZapRewardedVideoAvaialble())
 				CustomHeyZap.instance.fetchHeyZapRewardedVideo();
+			CustomHeyZap.instance.fetchInterstitalAD();
 		}
 		
 		DelayNGUIGameover();

@@ -11,6 +11,13 @@ public class RILabel : MonoBehaviour {
 	private Vector3 in_tsfrom;
 
 	void Awake(){
+		lbl = GetComponent<UILabel>();
+		ts = GetComponent<TweenScale>();
+		in_Scale = transform.localScale;
+		if(ts != null){
+			in_tsTo = ts.to;
+			in_tsfrom = ts.from;
+		}
 	}
 	
 	

@@ -5,6 +5,7 @@ public class vertUpdate : MonoBehaviour {
 	public Color newColor = Color.white;
 	// Use this for initialization
 	void Start () {
+		shapeColors = new Color[4];
 		shapeColors[0] = new Color32(65,148,255,255);
 		shapeColors[1] = new Color32(246,72,147,255);
 		shapeColors[2] = new Color32(160,95,255,255);

@@ -1,0 +1,137 @@
+// Stand-in for the Heyzap ad SDK: no ads are fetched or drawn. Fetched ads become available once
+// the SDK has started, showing one reports to its listener as an ad network would, and every ad
+// shown is counted so a run can print it.
+using System.Collections.Generic;
+using UnityEngine;
+
+public static class HeyzapAds {
+	public const int FLAG_NO_OPTIONS = 0;
+
+	public static bool started;
+	public static int interstitialsShown;
+	public static int rewardedShown;
+	public static int bannersShown;
+	internal static bool nextRewardedIncomplete;
+
+	public static void start(string publisherId, int flags) {
+		started = true;
+	}
+
+	public static void showMediationTestSuite() {
+	}
+
+	/// <summary>For tests only: the next rewarded view ends before its reward.</summary>
+	public static void MakeNextRewardedIncomplete() {
+		nextRewardedIncomplete = true;
+	}
+
+	/// <summary>For tests: not started, nothing fetched, counters at zero. Listeners stay.</summary>
+	public static void ResetForTests() {
+		started = false;
+		interstitialsShown = rewardedShown = bannersShown = 0;
+		nextRewardedIncomplete = false;
+		HZInterstitialAd.available.Clear();
+		HZIncentivizedAd.available.Clear();
+	}
+}
+
+public static class HZInterstitialAd {
+	public delegate void AdDisplayListener(string state, string tag);
+	static AdDisplayListener listener;
+	internal static HashSet<string> available = new HashSet<string>();
+
+	public static void setDisplayListener(AdDisplayListener displayListener) {
+		listener = displayListener;
+	}
+
+	public static void fetch(string tag) {
+		if (HeyzapAds.started) available.Add(tag);
+	}
+
+	public static bool isAvailable(string tag) {
+		return available.Contains(tag);
+	}
+
+	public static void show(string tag) {
+		if (!available.Remove(tag)) return;
+		HeyzapAds.interstitialsShown++;
+		Report("show", tag);
+		Report("audio_starting", tag);
+		Report("audio_finished", tag);
+		Report("hide", tag);
+	}
+
+	static void Report(string state, string tag) {
+		if (listener != null) listener(state, tag);
+	}
+}
+
+public static class HZIncentivizedAd {
+	public delegate void AdDisplayListener(string state, string tag);
+	static AdDisplayListener listener;
+	internal static HashSet<string> available = new HashSet<string>();
+
+	public static void setDisplayListener(AdDisplayListener displayListener) {
+		listener = displayListener;
+	}
+
+	public static void fetch(string tag) {
+		if (HeyzapAds.started) available.Add(tag);
+	}
+
+	public static bool isAvailable(string tag) {
+		return available.Contains(tag);
+	}
+
+	public static void show(string tag) {
+		if (!available.Remove(tag)) return;
+		HeyzapAds.rewardedShown++;
+		bool complete = !HeyzapAds.nextRewardedIncomplete;
+		HeyzapAds.nextRewardedIncomplete = false;
+		Report("show", tag);
+		Report("audio_starting", tag);
+		Report("audio_finished", tag);
+		Report(complete ? "incentivized_result_complete" : "incentivized_result_incomplete", tag);
+		Report("hide", tag);
+	}
+
+	static void Report(string state, string tag) {
+		if (listener != null) listener(state, tag);
+	}
+}
+
+public static class HZVideoAd {
+	public delegate void AdDisplayListener(string state, string tag);
+	// Kept only: the game shows no plain video ads.
+	internal static AdDisplayListener listener;
+
+	public static void setDisplayListener(AdDisplayListener displayListener) {
+		listener = displayListener;
+	}
+}
+
+public static class HZBannerAd {
+	public delegate void AdDisplayListener(string state, string tag);
+	public const string POSITION_BOTTOM = "bottom";
+	static AdDisplayListener listener;
+
+	public static void setDisplayListener(AdDisplayListener displayListener) {
+		listener = displayListener;
+	}
+
+	/// <summary>Once the SDK has started, loads and shows a banner at position.</summary>
+	public static void show(string position) {
+		if (!HeyzapAds.started) return;
+		HeyzapAds.bannersShown++;
+		Report("loaded");
+		Report("show");
+	}
+
+	public static void hide() {
+		Report("hide");
+	}
+
+	static void Report(string state) {
+		if (listener != null) listener(state, "default");
+	}
+}
