@@ -18,6 +18,7 @@ public static class Program {
 		while ((line = Console.ReadLine()) != null) {
 			string[] word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			if (word.Length == 0) continue;
+			NGUI_Manager.Panel_Gameplay gameplay = NGUI_Manager._instance.gameplay;
 			switch (word[0]) {
 				case "wait":
 					float seconds;
@@ -27,12 +28,9 @@ public static class Program {
 				case "tap": Host.Tap(); break;
 				case "play": GameLogic._instance.StartGame(); break;
 				case "restart": GameLogic._instance.RestartGame(); break;
-				case "unlock":
-					GameObject button = NGUI_Manager._instance.gameplay.CharacterUnlockButton;
-					if (button.activeInHierarchy) button.GetComponent<Climax>().MakeClimax(); else Console.WriteLine("the unlock button is not shown");
-					break;
-				case "video": CustomHeyZap.instance.ShowHeyZapRewarededVideoAd(); break;
-				case "prize": GameLogic._instance.GivePrize(); break;
+				case "unlock": if (Shown(gameplay.CharacterUnlockButton)) gameplay.CharacterUnlockButton.GetComponent<Climax>().MakeClimax(); break;
+				case "video": if (Shown(gameplay.VideoEarnButton)) CustomHeyZap.instance.ShowHeyZapRewarededVideoAd(); break;
+				case "prize": if (Shown(gameplay.PrizeBtn)) GameLogic._instance.GivePrize(); break;
 				case "screenshot": GameLogic._instance.TakeScreenShot(); break;
 				case "characters-exit": GameLogic._instance.Character_ForceExit(); break;
 				case "land": Console.WriteLine(GameScene.Land()); break;
@@ -42,5 +40,11 @@ public static class Program {
 				default: Console.WriteLine(Help); break;
 			}
 		}
+	}
+
+	/// <summary>A button can be pressed only while it is shown.</summary>
+	static bool Shown(GameObject button) {
+		if (!button.activeInHierarchy) Console.WriteLine(button.name + " is not shown");
+		return button.activeInHierarchy;
 	}
 }

@@ -36,6 +36,15 @@ public static class TestGame {
 		Custom_ID.SettingPath_Android = new Uri(settingsFile ?? Settings).AbsoluteUri;
 		GameScene.Build();
 		Frames(0.1f);
+		Settle();
+	}
+
+	/// <summary>Runs frames until GameData.LoadSetting has read the settings file and applied it.</summary>
+	public static void Settle() {
+		GameData d = UnityEngine.Object.FindObjectsOfType<GameData>()[0];
+		FieldInfo path = typeof(GameData).GetField("path", BindingFlags.NonPublic | BindingFlags.Instance);
+		for (int i = 0; i < 600 && path.GetValue(d) == null; i++) Host.Frame(1 / 60f);
+		Host.Frame(1 / 60f);
 	}
 
 	public static void Frames(float seconds) {
@@ -44,20 +53,48 @@ public static class TestGame {
 
 	public static NGUI_Manager UI { get { return NGUI_Manager._instance; } }
 
-	/// <summary>The pillar of the next row under the player's centre, or null.</summary>
-	public static Pillar PillarUnderPlayer() {
+	/// <summary>The first pillar of the next row that wants (pillar, player's x), or null.</summary>
+	public static Pillar Find(Func<Pillar, float, bool> want) {
 		float x = GameScene.Player.transform.position.x;
-		return GameScene.NextRow().childRoad.SelectMany(r => r.childPillar)
-			.FirstOrDefault(p => p.collider.bounds.min.x + 0.5f < x && x < p.collider.bounds.max.x - 0.5f);
+		return GameScene.NextRow().childRoad.SelectMany(r => r.childPillar).FirstOrDefault(p => want(p, x));
 	}
 
-	/// <summary>Waits until a pillar of the next row is under the player, then taps and lands on it.</summary>
-	public static Pillar Hop() {
-		for (int i = 0; i < 600 && PillarUnderPlayer() == null; i++) Host.Frame(1 / 60f);
-		Pillar p = PillarUnderPlayer();
+	/// <summary>The pillar's top is under the player's centre.</summary>
+	public static bool Under(Pillar p, float x) { return p.collider.bounds.min.x + 0.5f < x && x < p.collider.bounds.max.x - 0.5f; }
+
+	public static Pillar PillarUnderPlayer() { return Find(Under); }
+
+	/// <summary>Waits until a pillar of the next row is as wanted (default: under the player), then taps and lands.</summary>
+	public static Pillar Hop(Func<Pillar, float, bool> want = null) {
+		want = want ?? Under;
+		for (int i = 0; i < 3600 && Find(want) == null; i++) Host.Frame(1 / 60f);
+		Pillar p = Find(want);
 		Host.Tap();
-		p = PillarUnderPlayer() ?? p;
+		p = Find(want) ?? p;
 		GameScene.Land();
 		return p;
 	}
+
+	/// <summary>A run of play seconds ending in gameoverCol, then 0.7 s of menu.</summary>
+	public static void Run(float play = 0.6f) {
+		GameLogic._instance.StartGame();
+		Frames(play);
+		GameScene.Hit("gameoverCol");
+		Frames(0.7f);
+	}
+
+	/// <summary>Saves the game's values and launches again on the same save folder.</summary>
+	public static void Relaunch() {
+		GameData.Write_Achievement_Data();
+		Launch(SaveDir);
+	}
+
+	/// <summary>A settings file in LoadSetting's format (key, description, value per entry), given line by line.</summary>
+	public static string SettingsFile(params string[] lines) {
+		string file = Path.Combine(Directory.CreateTempSubdirectory("settings").FullName, "Settings.txt");
+		File.WriteAllLines(file, lines);
+		return file;
+	}
+
+	public static string Sound { get { AudioClip c = AudioManager._instance.effect_AudioSource.lastPlayed; return c == null ? null : c.name; } }
 }
