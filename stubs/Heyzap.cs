@@ -30,73 +30,70 @@ public static class HeyzapAds {
 		started = false;
 		interstitialsShown = rewardedShown = bannersShown = 0;
 		nextRewardedIncomplete = false;
-		HZInterstitialAd.available.Clear();
-		HZIncentivizedAd.available.Clear();
+		HZInterstitialAd.ad.available.Clear();
+		HZIncentivizedAd.ad.available.Clear();
+	}
+}
+
+/// <summary>One kind of full-screen ad: the fetched tags and the listener that hears a show.</summary>
+class AdKind {
+	internal HashSet<string> available = new HashSet<string>();
+	internal System.Action<string, string> listener;
+
+	internal void Fetch(string tag) {
+		if (HeyzapAds.started) available.Add(tag);
+	}
+
+	internal bool Show(string tag, params string[] states) {
+		if (!available.Remove(tag)) return false;
+		foreach (string state in states) if (listener != null) listener(state, tag);
+		return true;
 	}
 }
 
 public static class HZInterstitialAd {
 	public delegate void AdDisplayListener(string state, string tag);
-	static AdDisplayListener listener;
-	internal static HashSet<string> available = new HashSet<string>();
+	internal static AdKind ad = new AdKind();
 
 	public static void setDisplayListener(AdDisplayListener displayListener) {
-		listener = displayListener;
+		ad.listener = (state, tag) => displayListener(state, tag);
 	}
 
 	public static void fetch(string tag) {
-		if (HeyzapAds.started) available.Add(tag);
+		ad.Fetch(tag);
 	}
 
 	public static bool isAvailable(string tag) {
-		return available.Contains(tag);
+		return ad.available.Contains(tag);
 	}
 
 	public static void show(string tag) {
-		if (!available.Remove(tag)) return;
-		HeyzapAds.interstitialsShown++;
-		Report("show", tag);
-		Report("audio_starting", tag);
-		Report("audio_finished", tag);
-		Report("hide", tag);
-	}
-
-	static void Report(string state, string tag) {
-		if (listener != null) listener(state, tag);
+		if (ad.Show(tag, "show", "audio_starting", "audio_finished", "hide")) HeyzapAds.interstitialsShown++;
 	}
 }
 
 public static class HZIncentivizedAd {
 	public delegate void AdDisplayListener(string state, string tag);
-	static AdDisplayListener listener;
-	internal static HashSet<string> available = new HashSet<string>();
+	internal static AdKind ad = new AdKind();
 
 	public static void setDisplayListener(AdDisplayListener displayListener) {
-		listener = displayListener;
+		ad.listener = (state, tag) => displayListener(state, tag);
 	}
 
 	public static void fetch(string tag) {
-		if (HeyzapAds.started) available.Add(tag);
+		ad.Fetch(tag);
 	}
 
 	public static bool isAvailable(string tag) {
-		return available.Contains(tag);
+		return ad.available.Contains(tag);
 	}
 
 	public static void show(string tag) {
-		if (!available.Remove(tag)) return;
+		if (!ad.available.Contains(tag)) return;
 		HeyzapAds.rewardedShown++;
 		bool complete = !HeyzapAds.nextRewardedIncomplete;
 		HeyzapAds.nextRewardedIncomplete = false;
-		Report("show", tag);
-		Report("audio_starting", tag);
-		Report("audio_finished", tag);
-		Report(complete ? "incentivized_result_complete" : "incentivized_result_incomplete", tag);
-		Report("hide", tag);
-	}
-
-	static void Report(string state, string tag) {
-		if (listener != null) listener(state, tag);
+		ad.Show(tag, "show", "audio_starting", "audio_finished", complete ? "incentivized_result_complete" : "incentivized_result_incomplete", "hide");
 	}
 }
 
