@@ -135,8 +135,7 @@ public class JobTests {
 		GameData.coinCount = 150;
 		TestGame.Run();
 		GameObject button = Play.CharacterUnlockButton;
-		Assert.True(button.activeInHierarchy);
-		button.GetComponent<Climax>().MakeClimax();
+		TestGame.Press(button, button.GetComponent<Climax>().MakeClimax);
 		Assert.Equal("50", Play.coin.text);
 		Assert.Equal(53, EncryptedPlayerPrefs.GetInt("coinCount", 0));
 		TestGame.Frames(2.4f);
@@ -151,15 +150,17 @@ public class JobTests {
 	[Fact]
 	public void FirstGiftPaysSurprisePointLaterTheShownPrice() {
 		TestGame.Launch();
-		GameLogic._instance.GivePrize();
+		TestGame.Run();
+		TestGame.Run();
+		Assert.Equal("+50", Play.gift_Rewardlbl1.text);
+		TestGame.Press(Play.PrizeBtn, GameLogic._instance.GivePrize);
 		Assert.Equal("50", Play.coin.text);
 		Assert.Equal(53, EncryptedPlayerPrefs.GetInt("coinCount", 0));
 		Assert.Equal(1, EncryptedPlayerPrefs.GetInt("SurPrizeGift", 0));
 		GameData.Set_PrizeCount = 1;
 		TestGame.Run();
-		Assert.True(Play.PrizeBtn.activeSelf);
 		int price = int.Parse(Play.gift_Rewardlbl1.text.TrimStart('+'));
-		GameLogic._instance.GivePrize();
+		TestGame.Press(Play.PrizeBtn, GameLogic._instance.GivePrize);
 		Assert.Equal((50 + price).ToString(), Play.coin.text);
 		Assert.True(Play.PrizeEarnBtn.activeSelf);
 		Assert.Equal(0, Host.errors);
@@ -170,9 +171,10 @@ public class JobTests {
 	[InlineData(false, "0")]
 	public void RewardedVideoPaysOnlyWhenCompleted(bool complete, string coins) {
 		TestGame.Launch();
+		GameData.ADVideoCount = 1;
 		TestGame.Run();
 		if (!complete) HeyzapAds.MakeNextRewardedIncomplete();
-		CustomHeyZap.instance.ShowHeyZapRewarededVideoAd();
+		TestGame.Press(Play.VideoEarnButton, CustomHeyZap.instance.ShowHeyZapRewarededVideoAd);
 		Assert.Equal(1, HeyzapAds.rewardedShown);
 		Assert.Equal(coins, Play.coin.text);
 		Assert.Equal(complete, Play.RewardButton.activeSelf);

@@ -62,7 +62,7 @@ public class RuleTests {
 		TestGame.Launch();
 		List<float> speeds = UI._3d.rowObj.Select(r => r.childRoad[0].speed).ToList();
 		GameLogic.rowprogresscount = 1;
-		for (int i = 0; i < 30; i++) {
+		for (int i = 0; i < 100; i++) {
 			GameLogic._instance.MoveNewRow();
 			Road road = UI._3d.rowObj[(GameLogic.rowprogresscount - 2) % GameData.Number_OF_Rows].childRoad[0];
 			speeds.Add(road.speed);

@@ -25,7 +25,7 @@ public static class TestGame {
 	}
 	static object Copy(object v) { return v is Array ? ((Array)v).Clone() : v; }
 
-	/// <summary>Launches the game: a new save folder unless one is given (a relaunch), the settings file, one frame.</summary>
+	/// <summary>Launches the game: a new save folder unless one is given (a relaunch), the settings file, frames until they are applied.</summary>
 	public static void Launch(string saveDir = null, string settingsFile = null, int seed = 1) {
 		Host.Clear();
 		foreach (KeyValuePair<FieldInfo, object> f in initial) f.Key.SetValue(null, Copy(f.Value));
@@ -81,6 +81,12 @@ public static class TestGame {
 		Frames(play);
 		GameScene.Hit("gameoverCol");
 		Frames(0.7f);
+	}
+
+	/// <summary>Presses a button as the example does: only while it is shown.</summary>
+	public static void Press(GameObject button, Action press) {
+		Assert.True(button.activeInHierarchy, button.name + " is not shown");
+		press();
 	}
 
 	/// <summary>Saves the game's values and launches again on the same save folder.</summary>
