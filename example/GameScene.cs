@@ -326,7 +326,7 @@ public static class GameScene {
 
 	/// <summary>A contact with a named object: WallCollider, DropSound or gameoverCol.</summary>
 	public static string Hit(string name) {
-		GameObject target = name == "WallCollider" ? NGUI_Manager._instance._3d.WallCollider1 : Host.Find(name);
+		GameObject target = Host.Find(name);
 		if (target == null) return "no object " + name;
 		Host.Contact(Player, target);
 		return "hit " + name;
