@@ -115,21 +115,33 @@ public class UISlider : MonoBehaviour {
 	public float value;
 }
 
-/// <summary>While enabled, the UILabel on the same object shows the key's text (here the key itself).</summary>
+/// <summary>
+/// While enabled, the UILabel on the same object shows the key's text from the game's language
+/// file, Resources/English.txt ("key = text" lines); a key the file lacks shows as itself.
+/// </summary>
 public class UILocalize : MonoBehaviour {
-	public string key;
+	static Dictionary<string, string> texts;
+	string mKey;
+
+	public string key {
+		set { mKey = value; if (enabled) Localize(); }
+	}
 
 	void OnEnable() {
 		Localize();
 	}
 
-	void Update() {
-		Localize();
-	}
-
 	void Localize() {
 		UILabel label = GetComponent<UILabel>();
-		if (label != null && key != null) label.text = key;
+		if (texts == null) {
+			texts = new Dictionary<string, string>();
+			foreach (string line in System.IO.File.ReadAllLines(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", "English.txt"))) {
+				int eq = line.IndexOf('=');
+				if (eq > 0) texts[line.Substring(0, eq).Trim()] = line.Substring(eq + 1).Trim();
+			}
+		}
+		string text;
+		if (label != null && mKey != null) label.text = texts.TryGetValue(mKey, out text) ? text : mKey;
 	}
 }
 

@@ -35,7 +35,7 @@ public class JobTests {
 		StartRun();
 		Assert.Equal(GameData.CurrentScreen.GamePlay, GameData.currentScreen);
 		Assert.True(GameData.isStarted);
-		Assert.Equal("lblTutorial1", Play.score.text);
+		Assert.Equal("Tap to jump", Play.score.text);
 		Assert.Equal(UI._3d.rowObj[0].transform.localPosition.z - 16, UI._3d.staticBase.transform.localPosition.z, 3);
 		Assert.Equal(0, Host.errors);
 	}
