@@ -297,31 +297,60 @@ public static class GameScene {
 		return Add<Pillar>(pillarGo);
 	}
 
-	/// <summary>The row the player falls onto next: the one after the pillar it stands on, or GameLogic.currentRow from the base.</summary>
+	/// <summary>
+	/// The row the player falls onto next: rowObj[GameLogic.currentRow] until the run's first landing, then the row after
+	/// the one whose pillar it last landed on, standing or in the air.
+	/// </summary>
 	public static Row NextRow() {
 		PlayerControll pc = NGUI_Manager._instance._3d.player;
-		Transform holder = Player.transform.parent.parent;
-		int index = pc.currentPill != null && holder == pc.currentPill.transform ? pc.currentPill.RowIndex % GameData.Number_OF_Rows : GameLogic.currentRow;
+		int index = GameLogic.levelProgresscount == 0 || pc.currentPill == null ? GameLogic.currentRow : pc.currentPill.RowIndex % GameData.Number_OF_Rows;
 		return NGUI_Manager._instance._3d.rowObj[index];
 	}
 
 	static bool Overlaps(Bounds a, Bounds b) { return a.min.x <= b.max.x && b.min.x <= a.max.x; }
 
-	/// <summary>The contact of a fall onto the next row: a pillar under the player (its coin first when it shows), else DropSound.</summary>
+	/// <summary>
+	/// The contacts of a fall onto the next row: a pillar under the player (its coin first when it shows); a body that no
+	/// pillar holds (none under it, or knocked off its edge) falls on through DropSound onto gameoverCol. A body that is
+	/// held (kinematic) or has ended its run does not fall; one whose collider is a trigger has passed DropSound already.
+	/// </summary>
 	public static string Land() {
-		Bounds player = Player.collider.bounds;
-		foreach (Pillar p in NextRow().childRoad.SelectMany(r => r.childPillar)) {
-			if (!Overlaps(player, p.collider.bounds)) continue;
-			string touched = "pillar " + Range(p.collider.bounds);
-			if (p.obj_BonusSmall.activeInHierarchy) {
-				Host.Contact(Player, p.obj_BonusSmall);
-				touched += " and its coin";
+		if (Player.GetComponent<Rigidbody>().isKinematic || GameData.currentScreen != GameData.CurrentScreen.GamePlay) return "the player is not falling";
+		string said = "fell";
+		if (!Player.collider.isTrigger) {
+			Pillar p = NextRow().childRoad.SelectMany(r => r.childPillar).FirstOrDefault(q => Overlaps(Player.collider.bounds, q.collider.bounds));
+			if (p != null) {
+				said = "touched pillar " + Range(p.collider.bounds);
+				if (p.obj_BonusSmall.activeInHierarchy) {
+					Host.Contact(Player, p.obj_BonusSmall);
+					said += " and its coin";
+				}
+				Host.Contact(Player, p.gameObject);
+				if (Player.GetComponent<Rigidbody>().isKinematic) return said;
+				said += ", was knocked off";
 			}
-			Host.Contact(Player, p.gameObject);
-			return "touched " + touched;
+			Host.Contact(Player, DropSound);
+			said += " into DropSound, then";
 		}
-		Host.Contact(Player, DropSound);
-		return "fell into DropSound";
+		Host.Contact(Player, GameoverCol);
+		return said + " onto gameoverCol";
+	}
+
+	static GameObject wallMet;
+
+	/// <summary>
+	/// One frame of 1/60 s, then the walls' contact: a player whose collider meets a wall's gets it once, as it comes in.
+	/// The walls span the play field in y and z, so only x is compared. Returns what the player met, or null.
+	/// </summary>
+	public static string Step() {
+		Host.Frame(1 / 60f);
+		NGUI_Manager.Panel_3D d = NGUI_Manager._instance._3d;
+		GameObject wall = new[] { d.WallCollider1, d.WallCollider2 }.FirstOrDefault(w => Overlaps(Player.collider.bounds, w.collider.bounds));
+		bool comesIn = wall != null && wall != wallMet;
+		wallMet = wall;
+		if (!comesIn) return null;
+		Host.Contact(Player, wall);
+		return "met " + wall.name;
 	}
 
 	/// <summary>A contact with a named object: WallCollider, DropSound or gameoverCol.</summary>
@@ -350,6 +379,8 @@ public static class GameScene {
 		s.AppendFormat(CultureInfo.InvariantCulture, "player x: {0:F1}  next row {1}: {2}", Player.transform.position.x, next.RowIndex,
 			string.Join(" ", next.childRoad.SelectMany(r => r.childPillar).Where(p => p.collider.bounds.max.x > -40 && p.collider.bounds.min.x < 40)
 				.OrderBy(p => p.collider.bounds.min.x).Select(p => Range(p.collider.bounds) + (p.obj_BonusSmall.activeSelf ? " coin" : ""))));
+		GameObject shown = ui.previewCharacters.characters.FirstOrDefault(c => c.activeSelf);
+		if (ui.previewCharacters.window.activeInHierarchy && shown != null) s.Append("\npreview: " + shown.name);
 		return s.ToString();
 	}
 }

@@ -23,7 +23,10 @@ public static class Program {
 				case "wait":
 					float seconds;
 					if (word.Length < 2 || !float.TryParse(word[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) { Console.WriteLine("wait takes seconds"); break; }
-					for (int i = (int)Math.Round(seconds * 60); i > 0; i--) Host.Frame(1 / 60f);
+					for (int i = (int)Math.Round(seconds * 60); i > 0; i--) {
+						string met = GameScene.Step();
+						if (met != null) Console.WriteLine(met);
+					}
 					break;
 				case "tap": Host.Tap(); break;
 				case "play": GameLogic._instance.StartGame(); break;

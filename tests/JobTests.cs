@@ -63,6 +63,10 @@ public class JobTests {
 		Assert.Equal("+3", Play.bonusIndicator.text);
 		Assert.Equal("SmallPlatfrom", TestGame.Sound);
 		Assert.Equal(0.79, Road.GlobalFactor, 3);
+		TestGame.Hop();
+		Assert.Equal(2, UI._3d.player.currentPill.RowIndex);
+		TestGame.Hop();
+		Assert.Equal(3, UI._3d.player.currentPill.RowIndex);
 		Assert.Equal(0, Host.errors);
 	}
 
@@ -72,10 +76,8 @@ public class JobTests {
 		StartRun();
 		TestGame.Hop();
 		string score = GameData.currentScore.ToString();
-		GameScene.Hit("DropSound");
-		Assert.False(GameData.isStarted);
-		Assert.Equal("Drop", TestGame.Sound);
-		GameScene.Hit("gameoverCol");
+		Assert.Equal("fell into DropSound, then onto gameoverCol", TestGame.Miss());
+		Assert.Equal(GameData.CurrentScreen.MainMenu, GameData.currentScreen);
 		Assert.Equal(1, GameData.gameover_Count);
 		Assert.Equal(score, UI.gameover.HighScore.text);
 		Assert.Equal(0, Host.errors);

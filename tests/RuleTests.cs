@@ -18,13 +18,26 @@ public class RuleTests {
 			Bounds b = p.collider.bounds;
 			return left ? b.min.x > x + 0.4f && b.min.x < x + 1.1f : b.max.x < x - 0.4f && b.max.x > x - 1.1f;
 		});
-		Assert.False(GameData.isStarted);
+		Assert.Equal(GameData.CurrentScreen.MainMenu, GameData.currentScreen);
 		Assert.Equal(0, Road.GlobalSpeed);
 		Assert.Equal(PlayerControll.HigherGravity, Physics.gravity);
 		Assert.Equal(left ? -800 : 800, UI._3d.player.rb.force.x);
 		Assert.Equal(0, GameData.currentScore);
 		Host.Tap();
 		Assert.Equal(1, GameLogic.jumpCount);
+	}
+
+	[Fact]
+	public void RiderCarriedIntoAWallMeetsItAndTheRunEnds() {
+		TestGame.Launch();
+		GameLogic._instance.StartGame();
+		TestGame.Frames(0.5f);
+		TestGame.Hop();
+		string met = null;
+		for (int i = 0; i < 720 && met == null; i++) met = GameScene.Step();
+		Assert.Equal("met WallCollider", met);
+		Assert.Equal(GameData.CurrentScreen.MainMenu, GameData.currentScreen);
+		Assert.Equal(1, GameData.gameover_Count);
 	}
 
 	[Theory]

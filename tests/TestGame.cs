@@ -75,6 +75,13 @@ public static class TestGame {
 		return p;
 	}
 
+	/// <summary>Waits until no pillar of the next row is under any part of the player, then taps and lands: a fall into a gap.</summary>
+	public static string Miss() {
+		for (int i = 0; i < 3600 && Find((p, x) => p.collider.bounds.min.x < x + 2 && x - 2 < p.collider.bounds.max.x) != null; i++) Host.Frame(1 / 60f);
+		Host.Tap();
+		return GameScene.Land();
+	}
+
 	/// <summary>A run of play seconds ending in gameoverCol, then 0.7 s of menu.</summary>
 	public static void Run(float play = 0.6f) {
 		GameLogic._instance.StartGame();
