@@ -25,7 +25,8 @@ namespace UnityEngine {
 	public static class Random {
 		static System.Random rng = new System.Random();
 		public static int seed { set { rng = new System.Random(value); } }
-		public static int Range(int min, int max) { return min < max ? rng.Next(min, max) : min; }
+		// Reversed bounds are swapped.
+		public static int Range(int min, int max) { return min == max ? min : rng.Next(Math.Min(min, max), Math.Max(min, max)); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 	}
 

@@ -115,4 +115,15 @@ public class MendTests {
 		Assert.False(GameData.isStarted);
 		Assert.Equal(GameData.CurrentScreen.MainMenu, GameData.currentScreen);
 	}
+
+	[Fact]
+	public void ShootingStarStartsFromADrawnX() {
+		TestGame.Launch();
+		UI.optimization.ParticleSetup.SetActive(true);
+		Host.Frame(1 / 60f);
+		GameObject star = Host.Find("StarFireStar");
+		TweenPosition tp = star.GetComponent<TweenPosition>();
+		float[] xs = Enumerable.Range(0, 60).Select(i => { star.SendMessage("fireStar"); return tp.from.x; }).ToArray();
+		Assert.True(xs.Where(x => x >= -200 && x <= -192).Distinct().Count() > 1);
+	}
 }
