@@ -126,4 +126,15 @@ public class MendTests {
 		float[] xs = Enumerable.Range(0, 60).Select(i => { star.SendMessage("fireStar"); return tp.from.x; }).ToArray();
 		Assert.True(xs.Where(x => x >= -200 && x <= -192).Distinct().Count() > 1);
 	}
+
+	[Fact]
+	public void NoDropSoundAfterAWallTurnedThePlayersColliderOff() {
+		TestGame.Launch();
+		GameLogic._instance.StartGame();
+		TestGame.Frames(0.5f);
+		GameScene.Hit("WallCollider");
+		string sound = TestGame.Sound;
+		GameScene.Hit("DropSound");
+		Assert.Equal(sound, TestGame.Sound);
+	}
 }
