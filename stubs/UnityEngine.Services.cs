@@ -38,7 +38,7 @@ namespace UnityEngine {
 		public static void UnloadUnusedAssets() { }
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application {
 		static string dataPath = Path.Combine(Environment.CurrentDirectory, "save");
@@ -91,7 +91,7 @@ namespace UnityEngine {
 		public static void SetString(string key, string value) { Put(key, value); }
 	}
 
-	/// <summary>A download: http(s) through HttpClient, file:// from disk. On failure bytes is empty and error says why.</summary>
+	/// <summary>A download: http(s) through HttpClient, file:// from disk. On failure bytes is empty.</summary>
 	public class WWW {
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<byte[]> task;
@@ -101,7 +101,6 @@ namespace UnityEngine {
 		}
 		public bool isDone { get { return task.IsCompleted; } }
 		public byte[] bytes { get { ((Task)task).ContinueWith(t => { }).Wait(10000); return task.IsCompletedSuccessfully ? task.Result : new byte[0]; } }
-		public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
 	}
 
 	public class Collision {
@@ -111,8 +110,7 @@ namespace UnityEngine {
 
 	[Flags]
 	public enum RigidbodyConstraints {
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112
+		None = 0, FreezePositionX = 2, FreezePositionZ = 8, FreezeRotation = 112
 	}
 
 	public class Rigidbody : Component {
@@ -140,8 +138,7 @@ namespace UnityEngine {
 	public class Material : Object {
 		public Color color = Color.white;
 		public Shader shader;
-		public Material(Shader shader) { this.shader = shader; name = shader == null ? "Material" : shader.name; }
-		public Material() : this(null) { }
+		public Material(Shader shader) { this.shader = shader; name = shader.name; }
 	}
 
 	public class Renderer : Component {
@@ -162,9 +159,8 @@ namespace UnityEngine {
 
 	public class ParticleSystem : Component {
 		public int emitted;
-		public bool isPlaying;
 		public void Emit(int count) { emitted += count; }
-		public void Play(bool withChildren = true) { isPlaying = true; }
+		public void Play(bool withChildren) { }
 	}
 
 	/// <summary>An orthographic camera looking along its own z.</summary>
@@ -194,7 +190,7 @@ namespace UnityEngine {
 		public void PlayOneShot(AudioClip c) { lastPlayed = c; }
 	}
 
-	public enum TextureFormat { ARGB32, RGB24 }
+	public enum TextureFormat { RGB24 }
 
 	public class Texture : Object {
 		public int width, height;
