@@ -1,5 +1,5 @@
-// Stand-in for the NGUI UI library: only the members this game's scripts call, written from those
-// callers (plus the tween finish callback a scene sets up).
+// Stand-in for the NGUI UI library: only the members that the game's scripts, the example's scene
+// and the tests use, written from those callers.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,14 +9,7 @@ public class BetterList<T> {
 	public int size = 0;
 
 	public T this[int i] {
-		get {
-			if (i < 0 || i >= size) throw new System.IndexOutOfRangeException();
-			return buffer[i];
-		}
-		set {
-			if (i < 0 || i >= size) throw new System.IndexOutOfRangeException();
-			buffer[i] = value;
-		}
+		get { return buffer[i]; }
 	}
 
 	public void Add(T item) {
@@ -62,7 +55,6 @@ public class UIWidget : MonoBehaviour {
 	}
 
 	public float alpha {
-		get { return mColor.a; }
 		set { mColor.a = value; }
 	}
 }
@@ -82,12 +74,8 @@ public class UITexture : UISprite {
 	public Vector4 border;
 	public Texture mainTexture;
 
-	/// <summary>Adds this widget's geometry: one quad over the texture rect.</summary>
+	/// <summary>Adds this widget's geometry; the game's texture widget overrides it.</summary>
 	public virtual void OnFill(BetterList<Vector3> verts, BetterList<Vector2> uvs, BetterList<Color32> cols) {
-		if (mainTexture == null) return;
-		int start = verts.size;
-		Fill(verts, uvs, cols, mRect, mRect);
-		if (onPostFill != null) onPostFill(this, start, verts, uvs, cols);
 	}
 
 	/// <summary>
@@ -139,8 +127,8 @@ public class UILocalize : MonoBehaviour {
 /// then sends callWhenFinished to eventReceiver.
 /// </summary>
 public abstract class UITweener : MonoBehaviour {
-	public enum Method { Linear, EaseIn, EaseOut, EaseInOut, BounceIn, BounceOut }
-	public enum Style { Once, Loop, PingPong }
+	public enum Method { Linear, EaseOut }
+	public enum Style { Once, PingPong }
 
 	public Method method = Method.Linear;
 	public Style style = Style.Once;
@@ -188,9 +176,6 @@ public abstract class UITweener : MonoBehaviour {
 				if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished)) eventReceiver.SendMessage(callWhenFinished);
 				return;
 			}
-		} else if (style == Style.Loop) {
-			mFactor += mDirection * step;
-			mFactor -= (float)System.Math.Floor(mFactor);
 		} else {
 			// Unfolded onto a 0..2 cycle: the first half runs forward, the second back.
 			float u = mDirection > 0 ? mFactor : 2f - mFactor;
@@ -208,22 +193,7 @@ public abstract class UITweener : MonoBehaviour {
 	}
 
 	float Ease(float f) {
-		switch (method) {
-			case Method.EaseIn: return 1f - Mathf.Cos(f * Mathf.PI * 0.5f);
-			case Method.EaseOut: return Mathf.Sin(f * Mathf.PI * 0.5f);
-			case Method.EaseInOut: return 0.5f - 0.5f * Mathf.Cos(f * Mathf.PI);
-			case Method.BounceIn: return 1f - Bounce(1f - f);
-			case Method.BounceOut: return Bounce(f);
-			default: return f;
-		}
-	}
-
-	static float Bounce(float f) {
-		if (f < 1f / 2.75f) return 7.5625f * f * f;
-		if (f < 2f / 2.75f) { f -= 1.5f / 2.75f; return 7.5625f * f * f + 0.75f; }
-		if (f < 2.5f / 2.75f) { f -= 2.25f / 2.75f; return 7.5625f * f * f + 0.9375f; }
-		f -= 2.625f / 2.75f;
-		return 7.5625f * f * f + 0.984375f;
+		return method == Method.EaseOut ? Mathf.Sin(f * Mathf.PI * 0.5f) : f;
 	}
 
 	/// <summary>Back to factor 0 (playing forward) showing from; the delay starts again.</summary>
@@ -235,15 +205,11 @@ public abstract class UITweener : MonoBehaviour {
 	}
 
 	public void PlayForward() {
-		Play(true);
+		Play();
 	}
 
 	public void Play() {
-		Play(true);
-	}
-
-	public void Play(bool forward) {
-		mDirection = forward ? 1 : -1;
+		mDirection = 1;
 		enabled = true;
 	}
 }
