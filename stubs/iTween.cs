@@ -9,14 +9,13 @@ using UnityEngine;
 /// destroys itself when it ends.
 /// </summary>
 public class iTween : MonoBehaviour {
-	public enum EaseType { linear, easeInOutSine, easeOutElastic }
-	public enum LoopType { none, loop, pingPong }
+	public enum EaseType { linear, easeOutElastic }
+	public enum LoopType { none, pingPong }
 
 	enum Kind { Move, Value, Shake }
 
 	Kind kind;
 	float time = 1f;
-	float delayLeft;
 	float elapsed;
 	EaseType easeType = EaseType.linear;
 	LoopType loopType = LoopType.none;
@@ -42,7 +41,7 @@ public class iTween : MonoBehaviour {
 		return table;
 	}
 
-	/// <summary>Moves to "position" over "time" after "delay"; "islocal" moves localPosition.</summary>
+	/// <summary>Moves to "position" over "time"; "islocal" moves localPosition.</summary>
 	public static void MoveTo(GameObject target, Hashtable args) {
 		iTween tween = Launch(target, Kind.Move, args);
 		tween.endPosition = (Vector3)args["position"];
@@ -52,20 +51,17 @@ public class iTween : MonoBehaviour {
 	/// <summary>Sends "onupdate" with the colour between "from" and "to" each frame, and "oncomplete" at the end of each leg.</summary>
 	public static void ValueTo(GameObject target, Hashtable args) {
 		iTween tween = Launch(target, Kind.Value, args);
-		tween.fromColor = ToColor(args["from"]);
-		tween.toColor = ToColor(args["to"]);
+		tween.fromColor = (Color)args["from"];
+		tween.toColor = (Color)args["to"];
 		tween.onUpdate = args["onupdate"] as string;
 		tween.onComplete = args["oncomplete"] as string;
 	}
 
 	/// <summary>Shakes the local rotation by up to amount degrees, fading out over time, then restores it.</summary>
 	public static void ShakeRotation(GameObject target, Vector3 amount, float time) {
-		Quaternion restore = target.transform.localRotation;
-		foreach (iTween old in target.GetComponents<iTween>())
-			if (old.kind == Kind.Shake && !old.stopped) restore = old.shakeRestore;
 		iTween tween = Launch(target, Kind.Shake, Hash("time", time));
 		tween.shakeAmount = amount;
-		tween.shakeRestore = restore;
+		tween.shakeRestore = target.transform.localRotation;
 	}
 
 	public static void Pause(GameObject target) {
@@ -82,15 +78,9 @@ public class iTween : MonoBehaviour {
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
 		if (args.Contains("time")) tween.time = System.Convert.ToSingle(args["time"]);
-		if (args.Contains("delay")) tween.delayLeft = System.Convert.ToSingle(args["delay"]);
 		if (args.Contains("easetype")) tween.easeType = (EaseType)args["easetype"];
 		if (args.Contains("looptype")) tween.loopType = (LoopType)args["looptype"];
 		return tween;
-	}
-
-	static Color ToColor(object value) {
-		if (value is Color32) return (Color32)value;
-		return (Color)value;
 	}
 
 	void Finish() {
@@ -101,19 +91,12 @@ public class iTween : MonoBehaviour {
 
 	void Update() {
 		if (stopped || paused) return;
-		float dt = Time.deltaTime;
-		if (delayLeft > 0f) {
-			delayLeft -= dt;
-			if (delayLeft > 0f) return;
-			dt = -delayLeft;
-			delayLeft = 0f;
-		}
 		if (!begun) {
 			begun = true;
 			startPosition = isLocal ? transform.localPosition : transform.position;
 		}
 
-		elapsed += dt;
+		elapsed += Time.deltaTime;
 		bool legDone = time <= 0f || elapsed >= time;
 		float t = legDone ? 1f : elapsed / time;
 		float e = legDone ? 1f : Ease(t);
@@ -147,23 +130,17 @@ public class iTween : MonoBehaviour {
 			Finish();
 		} else {
 			elapsed = time > 0f ? elapsed - time : 0f;
-			if (loopType == LoopType.pingPong) forward = !forward;
+			forward = !forward;
 		}
 		// Sent last: the receiver may destroy this tween or start a new one.
 		if (onComplete != null) gameObject.SendMessage(onComplete);
 	}
 
 	float Ease(float t) {
-		switch (easeType) {
-			case EaseType.easeInOutSine:
-				return 0.5f - 0.5f * Mathf.Cos(t * Mathf.PI);
-			case EaseType.easeOutElastic:
-				// Overshoots and settles: a sine wave of period 0.3 fading as 2^(-10t).
-				if (t <= 0f) return 0f;
-				if (t >= 1f) return 1f;
-				return (float)System.Math.Pow(2, -10 * t) * Mathf.Sin((t - 0.075f) * 2f * Mathf.PI / 0.3f) + 1f;
-			default:
-				return t;
-		}
+		if (easeType == EaseType.linear) return t;
+		// easeOutElastic overshoots and settles: a sine wave of period 0.3 fading as 2^(-10t).
+		if (t <= 0f) return 0f;
+		if (t >= 1f) return 1f;
+		return (float)System.Math.Pow(2, -10 * t) * Mathf.Sin((t - 0.075f) * 2f * Mathf.PI / 0.3f) + 1f;
 	}
 }
