@@ -19,10 +19,8 @@ public static class EncryptedPlayerPrefs {
 	public static int GetInt(string key, int defaultValue) {
 		string text = PlayerPrefs.GetString(key, null);
 		string check = PlayerPrefs.GetString(CheckKey(key), null);
-		int value;
 		if (text == null || check != Check(key, text)) return defaultValue;
-		if (!int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out value)) return defaultValue;
-		return value;
+		return int.Parse(text, CultureInfo.InvariantCulture);
 	}
 
 	static string CheckKey(string key) {
@@ -31,7 +29,6 @@ public static class EncryptedPlayerPrefs {
 
 	// HMAC-SHA256 keyed with keys[], over the key name and the value text.
 	static string Check(string key, string text) {
-		if (keys == null) throw new System.InvalidOperationException("EncryptedPlayerPrefs.keys must be set first");
 		byte[] secret = Encoding.UTF8.GetBytes(string.Join("\n", keys));
 		byte[] message = Encoding.UTF8.GetBytes(key + "\n" + text);
 		return System.Convert.ToHexString(HMACSHA256.HashData(secret, message));
