@@ -89,21 +89,18 @@ public static class HZIncentivizedAd {
 	}
 
 	public static void show(string tag) {
-		if (!ad.available.Contains(tag)) return;
-		HeyzapAds.rewardedShown++;
 		bool complete = !HeyzapAds.nextRewardedIncomplete;
+		if (!ad.Show(tag, "show", "audio_starting", "audio_finished", complete ? "incentivized_result_complete" : "incentivized_result_incomplete", "hide")) return;
+		HeyzapAds.rewardedShown++;
 		HeyzapAds.nextRewardedIncomplete = false;
-		ad.Show(tag, "show", "audio_starting", "audio_finished", complete ? "incentivized_result_complete" : "incentivized_result_incomplete", "hide");
 	}
 }
 
 public static class HZVideoAd {
 	public delegate void AdDisplayListener(string state, string tag);
-	// Kept only: the game shows no plain video ads.
-	internal static AdDisplayListener listener;
 
+	// The game shows no plain video ads, so the listener would never be called.
 	public static void setDisplayListener(AdDisplayListener displayListener) {
-		listener = displayListener;
 	}
 }
 
