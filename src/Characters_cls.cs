@@ -46,13 +46,10 @@ public class Characters_cls : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Unlocks a random locked character, saves it and returns its index. With none left it
-	/// returns 0, the first character.
+	/// Unlocks a random locked character, saves it and returns its index.
 	/// </summary>
 	public int FindRandomCharacter(){
 		List<int> locked = LockedCharacters();
-		if(locked.Count==0)
-			return 0;
 		int index = locked[Random.Range(0,locked.Count)];
 		PlayerPrefs.SetInt("Char_Unlocked_"+index,1);
 		return index;
