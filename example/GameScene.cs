@@ -315,7 +315,8 @@ public static class GameScene {
 	/// held (kinematic) or has ended its run does not fall; one whose collider is a trigger has passed DropSound already.
 	/// </summary>
 	public static string Land() {
-		if (Player.GetComponent<Rigidbody>().isKinematic || GameData.currentScreen != GameData.CurrentScreen.GamePlay) return "the player is not falling";
+		Rigidbody body = Player.GetComponent<Rigidbody>();
+		if (body.isKinematic || GameData.currentScreen != GameData.CurrentScreen.GamePlay) return "the player is not falling";
 		string said = "fell";
 		if (!Player.collider.isTrigger) {
 			Pillar p = NextRow().childRoad.SelectMany(r => r.childPillar).FirstOrDefault(q => Overlaps(Player.collider.bounds, q.collider.bounds));
@@ -326,7 +327,7 @@ public static class GameScene {
 					said += " and its coin";
 				}
 				Host.Contact(Player, p.gameObject);
-				if (Player.GetComponent<Rigidbody>().isKinematic) return said;
+				if (body.isKinematic) return said;
 				said += ", was knocked off";
 			}
 			Host.Contact(Player, DropSound);
