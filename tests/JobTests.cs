@@ -8,11 +8,6 @@ public class JobTests {
 	static NGUI_Manager UI { get { return TestGame.UI; } }
 	static NGUI_Manager.Panel_Gameplay Play { get { return TestGame.UI.gameplay; } }
 
-	static void StartRun() {
-		GameLogic._instance.StartGame();
-		TestGame.Frames(0.5f);
-	}
-
 	[Fact]
 	public void LaunchAppliesRemoteSettingsAndRandomisesRows() {
 		string file = TestGame.SettingsFile("Set_RewardPoint", "coins", "35", "Set_PrizePoint", "coins", "9");
@@ -32,7 +27,7 @@ public class JobTests {
 	[Fact]
 	public void StartGameBeginsARun() {
 		TestGame.Launch();
-		StartRun();
+		TestGame.StartRun();
 		Assert.Equal(GameData.CurrentScreen.GamePlay, GameData.currentScreen);
 		Assert.True(GameData.isStarted);
 		Assert.Equal("Tap to jump", Play.score.text);
@@ -43,7 +38,7 @@ public class JobTests {
 	[Fact]
 	public void FirstJumpMovesCameraBaseAndShowsSlider() {
 		TestGame.Launch();
-		StartRun();
+		TestGame.StartRun();
 		float z = UI._3d.staticBase.transform.localPosition.z;
 		Host.Tap();
 		Assert.Equal(z + 70, UI._3d.staticBase.to.z, 3);
@@ -56,7 +51,7 @@ public class JobTests {
 	[Fact]
 	public void LandingOnNarrowPillarScoresThree() {
 		TestGame.Launch();
-		StartRun();
+		TestGame.StartRun();
 		TestGame.Hop((p, x) => TestGame.Under(p, x) && p.currentscale == 1);
 		TestGame.Frames(0.2f);
 		Assert.Equal("3", Play.score.text);
@@ -73,7 +68,7 @@ public class JobTests {
 	[Fact]
 	public void MissEndsRunAndBestSurvivesRelaunch() {
 		TestGame.Launch();
-		StartRun();
+		TestGame.StartRun();
 		TestGame.Hop();
 		string score = GameData.currentScore.ToString();
 		Assert.Equal("fell into DropSound, then onto gameoverCol", TestGame.Miss());
@@ -88,7 +83,7 @@ public class JobTests {
 	[Fact]
 	public void StreakRunsSixSecondsOfPlay() {
 		TestGame.Launch();
-		StartRun();
+		TestGame.StartRun();
 		for (int i = 0; i < 40 && !PlayerControll.isbonusStreak; i++) TestGame.Hop();
 		Assert.True(PlayerControll.isbonusStreak);
 		TestGame.Frames(0.2f);
@@ -106,7 +101,7 @@ public class JobTests {
 	[Fact]
 	public void CoinOnPillarPaysOne() {
 		TestGame.Launch();
-		StartRun();
+		TestGame.StartRun();
 		Pillar p = TestGame.Hop((q, x) => TestGame.Under(q, x) && q.obj_BonusSmall.activeSelf);
 		Assert.Equal("1", Play.coin.text);
 		Assert.False(p.obj_BonusSmall.activeSelf);
@@ -189,7 +184,7 @@ public class JobTests {
 	public void InterstitialAtGameOverThenMenuComesIn() {
 		TestGame.Launch();
 		GameData.ADCount = 1;
-		StartRun();
+		TestGame.StartRun();
 		GameScene.Hit("gameoverCol");
 		TestGame.Frames(0.05f);
 		Assert.Equal(1, HeyzapAds.interstitialsShown);
@@ -286,7 +281,7 @@ public class JobTests {
 		Assert.Equal(hot, Play.coinSprite1_TopRight.color);
 		Assert.Equal(hot, UI.characters.cubeSprite.color);
 		Assert.Equal(Color.white, UI.gameover.HighScore.color);
-		StartRun();
+		TestGame.StartRun();
 		TestGame.Hop();
 		GameScene.Hit("gameoverCol");
 		TestGame.Frames(0.5f);

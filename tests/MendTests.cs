@@ -130,8 +130,7 @@ public class MendTests {
 	[Fact]
 	public void NoDropSoundAfterAWallTurnedThePlayersColliderOff() {
 		TestGame.Launch();
-		GameLogic._instance.StartGame();
-		TestGame.Frames(0.5f);
+		TestGame.StartRun();
 		GameScene.Hit("WallCollider");
 		string sound = TestGame.Sound;
 		GameScene.Hit("DropSound");

@@ -12,8 +12,7 @@ public class RuleTests {
 	[InlineData(false)]
 	public void CentrePastAnEdgeKnocksOffAndStopsTheRun(bool left) {
 		TestGame.Launch();
-		GameLogic._instance.StartGame();
-		TestGame.Frames(0.5f);
+		TestGame.StartRun();
 		TestGame.Hop((p, x) => {
 			Bounds b = p.collider.bounds;
 			return left ? b.min.x > x + 0.4f && b.min.x < x + 1.1f : b.max.x < x - 0.4f && b.max.x > x - 1.1f;
@@ -30,8 +29,7 @@ public class RuleTests {
 	[Fact]
 	public void RiderCarriedIntoAWallMeetsItAndTheRunEnds() {
 		TestGame.Launch();
-		GameLogic._instance.StartGame();
-		TestGame.Frames(0.5f);
+		TestGame.StartRun();
 		TestGame.Hop();
 		string met = null;
 		for (int i = 0; i < 720 && met == null; i++) met = GameScene.Step();
@@ -46,8 +44,7 @@ public class RuleTests {
 	[InlineData(1, true, 6, "SmallPlatfrom")]
 	public void LandingScoresByWidthDoubledInAStreak(int width, bool streak, int score, string sound) {
 		TestGame.Launch();
-		GameLogic._instance.StartGame();
-		TestGame.Frames(0.5f);
+		TestGame.StartRun();
 		PlayerControll.isbonusStreak = streak;
 		TestGame.Hop((p, x) => TestGame.Under(p, x) && p.currentscale == width);
 		TestGame.Frames(0.2f);
@@ -87,8 +84,7 @@ public class RuleTests {
 	[Fact]
 	public void EachHopFromTheThirdRecyclesTheRowBehindToTheFront() {
 		TestGame.Launch();
-		GameLogic._instance.StartGame();
-		TestGame.Frames(0.5f);
+		TestGame.StartRun();
 		int n = GameData.Number_OF_Rows;
 		for (int hop = 1; hop <= 4; hop++) {
 			TestGame.Hop();

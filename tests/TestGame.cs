@@ -82,6 +82,12 @@ public static class TestGame {
 		return GameScene.Land();
 	}
 
+	/// <summary>GameLogic.StartGame, then half a second of frames.</summary>
+	public static void StartRun() {
+		GameLogic._instance.StartGame();
+		Frames(0.5f);
+	}
+
 	/// <summary>A run of play seconds ending in gameoverCol, then 0.7 s of menu.</summary>
 	public static void Run(float play = 0.6f) {
 		GameLogic._instance.StartGame();
