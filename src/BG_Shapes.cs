@@ -13,6 +13,11 @@ public class BG_Shapes : MonoBehaviour
         this.initialPos = this.localTransferm.localPosition;
     }
 
+    private void OnDestroy()
+    {
+        GameLogic._onRestart -= this.ResetBefore;
+    }
+
     public void ResetBefore()
     {
         this.localTransferm.localPosition = this.initialPos;
@@ -27,10 +32,11 @@ public class BG_Shapes : MonoBehaviour
 
     private void Update()
     {
-        // Wrapping from -496 to 496 assumes a repeat width of 992 local units.
+        // Wrapping past -496 moves the layer one repeat width of 992 local units to the right,
+        // keeping its overshoot, Y and Z.
         if (this.localTransferm.localPosition.x < -496f)
         {
-            this.localTransferm.localPosition = new Vector3(496f, 0f, 0f);
+            this.localTransferm.localPosition += new Vector3(992f, 0f, 0f);
         }
     }
 

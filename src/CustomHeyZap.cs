@@ -34,6 +34,7 @@ public class CustomHeyZap : MonoBehaviour
         else if (CustomHeyZap.m_instance != this)
         {
             UnityEngine.Object.Destroy(base.gameObject);
+            return;
         }
         UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
         // Offline, the SDK starts only if a banner had loaded before; online it always starts and
@@ -170,7 +171,7 @@ public class CustomHeyZap : MonoBehaviour
         // Resets the ad timer and counter even when the ad is then skipped.
         GameData.ADTimer = 0f;
         GameData.Counter_AD = 0;
-        if (GameData.Ach_Premium == 1 || GameData.ADSeconds == 77)
+        if (GameData.Ach_Premium == 1 || GameData.ADSeconds == 777)
         {
             return;
         }

@@ -202,12 +202,13 @@ public class GameData : MonoBehaviour {
 		// Each entry is three lines: a key name, one line that is skipped, then the value. A line
 		// that matches no key is passed over, so one skipped line resyncs the reader at the next
 		// line.
+		try {
 		while (!reader.EndOfStream) {
 		string line = reader.ReadLine();  
 		
 			// The value line must be a plain integer, because int.Parse throws on anything else.
-			// If it throws, the reader is not closed and the GameLogic calls after the loop do not
-			// run. Each matched key saves all settings at once, so values parsed earlier are kept.
+			// A throw ends the parse; the reader is still closed and the values read are applied.
+			// Each matched key saves all settings at once, so values parsed earlier are kept.
 			if(line == "ADSeconds") { reader.ReadLine(); ADSeconds = int.Parse(reader.ReadLine()); GameData.Write_Achievement_Data (); }
 			else if(line == "ADMethod") { reader.ReadLine(); ADMethod = int.Parse(reader.ReadLine()); GameData.Write_Achievement_Data (); }
 			else if(line == "ADVideoCount") { reader.ReadLine(); ADVideoCount = int.Parse(reader.ReadLine()); GameData.Write_Achievement_Data (); }
@@ -239,6 +240,9 @@ public class GameData : MonoBehaviour {
 		else	if(line == "LinkTestTemp") { reader.ReadLine();LinkTestTemp = reader.ReadLine(); GameData.Write_Achievement_Data (); }
 
 
+		}
+		} catch (System.Exception e) {
+			Debug.Log(e);
 		}
 		reader.Close();
 

@@ -656,7 +656,8 @@ public class GameLogic : MonoBehaviour {
 		
 		// Only the first two hops of a run are undone when the run total is already above 1, so
 		// after a restart progresscount and rowprogresscount don't grow during the two-step entry
-		// onto the field. On the very first run they are kept, because progresscount starts at 0.
+		// onto the field. On the very first run progresscount starts at 0, so only the first hop
+		// is kept: the run then counts as if restarted at 1, with currentRow 0.
 		if(progresscount>1){
 			if(levelProgresscount==1 || levelProgresscount==2){
 				progresscount--;

@@ -66,6 +66,10 @@ public class ParticleForce : MonoBehaviour {
 
 	}
 
+	void OnDestroy(){
+		GameLogic._onRestart -= Randomize;
+	}
+
 	void fireStar(){
 		int n = Random.Range(2,5);
 	

@@ -67,6 +67,11 @@ public class Pillar : MonoBehaviour {
 		GameLogic.onRenderScaleChangeNormal += ChangeRanderScaleNormal;
 	}
 	
+	void OnDestroy(){
+		GameLogic.onRenderScaleChange -= ChangeRanderScale;
+		GameLogic.onRenderScaleChangeNormal -= ChangeRanderScaleNormal;
+	}
+	
 	// Use this for initialization
 	void Start () {	}
 	

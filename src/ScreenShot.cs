@@ -47,6 +47,7 @@ public class ScreenShot : MonoBehaviour {
             string pngFilePath = Path.Combine(Application.persistentDataPath, Screen.height.ToString() + "Screenshot" + i.ToString() + ".png");
             Debug.Log(pngFilePath);
             File.WriteAllBytes(pngFilePath, imageBytes);
+            Destroy(texture2d);
 
             isRead = false;
         }
@@ -62,6 +63,7 @@ public class ScreenShot : MonoBehaviour {
 			int startX = Screen.width / 2 - width / 2;
             int startY = (int)(Screen.height - height - height * 0.3f);
 
+            Destroy(customCharacterTexture2d);
             customCharacterTexture2d = null;
             customCharacterTexture2d = new Texture2D(width, height, TextureFormat.RGB24, false);
 

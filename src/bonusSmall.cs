@@ -8,8 +8,11 @@ public class bonusSmall : MonoBehaviour {
 		localTransferm = transform;
 		
 		player = NGUI_Manager._instance._3d.player.transform;
-        // Registers on a static event and is never removed, so a destroyed coin stays subscribed.
+        // Registers on a static event; OnDestroy removes it again.
         GameLogic._onRestart += ResetBonus;
+	}
+	void OnDestroy () {
+        GameLogic._onRestart -= ResetBonus;
 	}
     void ResetBonus()
     {

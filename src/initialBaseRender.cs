@@ -4,10 +4,15 @@ public class initialBaseRender : MonoBehaviour {
 
 	// Use this for initialization
 	void Awake () {
-        // Handlers are added on every Awake and never removed.
+        // Handlers are added on every Awake and removed when the object is destroyed.
         GameLogic.onRenderScaleChange += ChangeRanderScale;
         GameLogic.onRenderScaleChangeNormal += ChangeRanderScaleNormal;
 
+	}
+
+	void OnDestroy () {
+        GameLogic.onRenderScaleChange -= ChangeRanderScale;
+        GameLogic.onRenderScaleChangeNormal -= ChangeRanderScaleNormal;
 	}
 
     void ChangeRanderScale()

@@ -119,10 +119,17 @@ public class JobTests {
 		BG_Shapes layer = UI._3d.set1;
 		Vector3 layerAt = layer.transform.localPosition;
 		layer.PefromOffset(5);
+		UI.optimization.ParticleSetup.SetActive(true);
+		Host.Frame(1 / 60f);
+		Transform gone = Host.Find("StarBig").transform;
+		UnityEngine.Object.Destroy(gone.gameObject);
+		Host.Frame(1 / 60f);
+		Vector3 goneAt = gone.localPosition;
 		GameLogic._instance.RestartGame();
 		Assert.True(GameData.isStarted);
 		Assert.All(coins, c => Assert.Equal(reset, c.transform.localScale));
 		Assert.Equal(layerAt, layer.transform.localPosition);
+		Assert.Equal(goneAt, gone.localPosition);
 		Assert.Equal(0, Host.errors);
 	}
 

@@ -94,6 +94,12 @@ public class MendTests {
 		GameData.android_LowestCap = 13;
 		GameLogic._instance.SetAndroidQuality();
 		Assert.All(renders, r => Assert.Equal(new Vector3(3.5f, 3, 5), r.localScale));
+		UnityEngine.Object.Destroy(renders[0].parent.gameObject);
+		Host.Frame(1 / 60f);
+		GameData.android_LowestCap = 4;
+		GameLogic._instance.SetAndroidQuality();
+		Assert.Equal(new Vector3(3.5f, 3, 5), renders[0].localScale);
+		Assert.Equal(0, Host.errors);
 	}
 
 	[Fact]
